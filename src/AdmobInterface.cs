@@ -72,7 +72,7 @@ public class AdmobInterface : MonoBehaviour
     public void RegisterEvent(Action OnCompleted, Action OnFailed)
     {
         OnCompletedRewardVideo = null;
-        OnFailed = null;
+        OnFailedRewardVideo = null;
 
         OnCompletedRewardVideo = OnCompleted;
         OnFailedRewardVideo = OnFailed;

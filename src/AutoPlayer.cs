@@ -127,7 +127,6 @@ public class AutoPlayer : BasePlayer {
         {
             playerState = PlayerState.Dead;
             Singleton<PlayerManager>.Instance.playerList.Remove(gameObject);
-            Singleton<GameUiManager>.Instance.UpdateKillTxt();
             if (tempColPlayer != null)
             {
                 // Stops any running growth pulse and snaps the killer to its correct size before
@@ -145,6 +144,7 @@ public class AutoPlayer : BasePlayer {
                     tempColPlayer.transform.localScale = Vector3.one * tempColPlayer.GetComponent<BasePlayer>().scale * (1 + tempColPlayer.GetComponent<BasePlayer>().score / 5f);
                 });
             }
+            Singleton<GameUiManager>.Instance.UpdateKillTxt();
 
             // Game over when only one player is left.
             if (Singleton<PlayerManager>.Instance.playerList.Count == 1)

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GoSDK;
 
 public class GameUiManager : Singleton<GameUiManager> {
     public GameObject panelOver;
