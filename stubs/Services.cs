@@ -30,7 +30,7 @@ namespace UnityEngine
         {
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             color = source.color;

@@ -173,7 +173,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
