@@ -39,19 +39,19 @@ public class PlayerManager : Singleton<PlayerManager>
     // Start is called before the first frame update
     void Start()
     {
-        // The list must exist before BurnPlayer adds the human player to it, and before
-        // BurnAutoPlayer reads its count.
+        // The list must exist before SpawnPlayer adds the human player to it, and before
+        // SpawnAutoPlayer reads its count.
         playerList = new List<GameObject>();
         // Spawning the human first assigns humanPlayer, which the camera setup and the name label
         // below both read.
-        BurnPlayer(humanPlayerPrefab);
+        SpawnPlayer(humanPlayerPrefab);
         Singleton<CameraManager>.Instance.SetCamera();
         Singleton<GameUiManager>.Instance.CreateUiFollower(humanPlayer.transform.Find("namePoint").gameObject, Prefs.PlayerName);
         // The human's entry animation starts 0.8 seconds after spawning, while the AI players keep
         // arriving on their own random delays.
         StartCoroutine(PlayTween(humanPlayer, 0.8f));
         // One slot of SceneMaxPlayer is the human, so the coroutine spawns one fewer AI than that.
-        StartCoroutine(BurnAutoPlayer(Singleton<Config>.Instance.SceneMaxPlayer-1));
+        StartCoroutine(SpawnAutoPlayer(Singleton<Config>.Instance.SceneMaxPlayer-1));
         IniteKillTxt();
 
         // This lookup throws if key 2 is missing, so it must stay after IniteKillTxt.
@@ -81,19 +81,19 @@ public class PlayerManager : Singleton<PlayerManager>
         /// <summary>
         /// 生成玩家GamObjcet对象
         /// </summary>
-    void BurnPlayer(GameObject prefab)
+    void SpawnPlayer(GameObject prefab)
     {
-        var burnPointIndex = 0;
+        var bornPointIndex = 0;
 
         // The human always spawns at born point 0, and AI prefabs get a random point.
         if (prefab.Equals(AutoPlayerPrefab))
         {
-            burnPointIndex = UnityEngine.Random.Range(0, Singleton<FieldManager>.Instance.bornPointParent.transform.childCount);
+            bornPointIndex = UnityEngine.Random.Range(0, Singleton<FieldManager>.Instance.bornPointParent.transform.childCount);
         }
 
         // humanPlayer is set for any prefab passed in, so calling this with the AI prefab would
         // overwrite the human reference.
-        humanPlayer = GameObject.Instantiate(prefab, Singleton<FieldManager>.Instance.bornPointParent.transform.GetChild(burnPointIndex).transform.position, Quaternion.Euler(0, 180f, 0), transform);
+        humanPlayer = GameObject.Instantiate(prefab, Singleton<FieldManager>.Instance.bornPointParent.transform.GetChild(bornPointIndex).position, Quaternion.Euler(0, 180f, 0), transform);
         // The skin comes from the saved PlayerModelIndex, which must be a valid index into
         // playerPrefabs.
         var model = GameObject.Instantiate(Singleton<Config>.Instance.playerPrefabs[Prefs.PlayerModelIndex].prefab, humanPlayer.transform);
@@ -105,7 +105,7 @@ public class PlayerManager : Singleton<PlayerManager>
     /// <summary>
     /// Spawns count AI players one at a time, each after a random delay of 0 to 1 second.
     /// </summary>
-    IEnumerator BurnAutoPlayer(int count)
+    IEnumerator SpawnAutoPlayer(int count)
     {
 
         print(playerList.Count);
@@ -119,12 +119,11 @@ public class PlayerManager : Singleton<PlayerManager>
             // The lower bound of 1 keeps AI players off born point 0, which is the human's point.
             // At least two born points are needed.
             var bornIndex = UnityEngine.Random.Range(1, Singleton<FieldManager>.Instance.bornPointParent.transform.childCount);
-            var go = GameObject.Instantiate(AutoPlayerPrefab, Singleton<FieldManager>.Instance.bornPointParent.transform.GetChild(bornIndex).transform.position, Quaternion.Euler(0, 180f, 0), transform);
+            var go = GameObject.Instantiate(AutoPlayerPrefab, Singleton<FieldManager>.Instance.bornPointParent.transform.GetChild(bornIndex).position, Quaternion.Euler(0, 180f, 0), transform);
 
             // AI skins are random over all prefabs, and unlock rules do not apply to them.
             var modelIndex = UnityEngine.Random.Range(0, Singleton<Config>.Instance.playerPrefabs.Length);
             var model = GameObject.Instantiate(Singleton<Config>.Instance.playerPrefabs[modelIndex].prefab, go.transform);
-            model.transform.localPosition = Vector3.zero;
             model.transform.localPosition = new Vector3(0, -0.5f, 0);
             model.transform.localRotation = Quaternion.Euler(0, 180, 0);
 
