@@ -12,8 +12,8 @@ public class AutoPlayer : BasePlayer {
     int rand;
     float m_stateChangeTime;
     RaycastHit hit;
-    bool flag1;
-    bool flag2;
+    bool hasGround;
+    bool hasGroundAhead;
 
     Vector3 tempAngle;
 
@@ -69,14 +69,14 @@ public class AutoPlayer : BasePlayer {
     private void RaycastTest()
     {
         // Edge check needs ground under the bot first; while airborne it does not steer.
-        flag1 = Physics.Raycast(transform.position, Vector3.down, out hit, 10, Singleton<FieldManager>.Instance.layerMask);
-        if (!flag1)
+        hasGround = Physics.Raycast(transform.position, Vector3.down, out hit, 10, Singleton<FieldManager>.Instance.layerMask);
+        if (!hasGround)
         {
             return;
         }
-        flag2 = Physics.Raycast(transform.position + transform.forward * 2, Vector3.down, out hit, 10, Singleton<FieldManager>.Instance.layerMask);
+        hasGroundAhead = Physics.Raycast(transform.position + transform.forward * 2, Vector3.down, out hit, 10, Singleton<FieldManager>.Instance.layerMask);
         // No ground 2 units ahead means an edge, so it turns 90 to 270 degrees, roughly back.
-        if (!flag2)
+        if (!hasGroundAhead)
         {
             float rand = Random.Range(90, 270);
             transform.Rotate(new Vector3(0, rand, 0));
