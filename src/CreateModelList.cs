@@ -81,7 +81,7 @@ public class CreateModelList : Singleton<CreateModelList>
 
         for(int i = 0 ; i < models.Count ; i ++)
         {
-            float dis = Vector3.Distance(models[i].transform.position, camera.transform.position);
+            float dis = Vector3.Distance(models[i].transform.position, camera.position);
             
             if(dis < minDis)
             {
@@ -100,7 +100,7 @@ public class CreateModelList : Singleton<CreateModelList>
 
         for(int i = 0 ; i < models.Count ; i ++)
         {
-            float dis = Vector3.Distance(models[i].transform.position, camera.transform.position);
+            float dis = Vector3.Distance(models[i].transform.position, camera.position);
             
             if(dis < minDis)
             {

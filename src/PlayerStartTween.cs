@@ -29,17 +29,17 @@ public class PlayerStartTween : MonoBehaviour
         Vector3 dir = point2.position - point1.position;
         // This is the pitch of the path from point1 to point2 in the Y/Z plane, in degrees, plus
         // 180. For example, if dir is (0,1,1), the angle is 45 + 180 = 225.
-        float angle = Mathf.Atan2(dir.y, dir.z) / Mathf.PI * 180 + 180;
+        float angle = Mathf.Atan2(dir.y, dir.z) * Mathf.Rad2Deg + 180;
 
         sequence = DOTween.Sequence();
 
         // Each leg keeps the object's own X and moves only Y and Z, so players do not share a
         // single path.
-        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point1.transform.position.y,point1.position.z), 1f).SetEase(Ease.Linear).OnComplete(() => {
+        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point1.position.y,point1.position.z), 1f).SetEase(Ease.Linear).OnComplete(() => {
             transform.DORotate(new Vector3(angle, 180, 0), 0.2f).SetEase(Ease.InSine);
         }));
 
-        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point2.transform.position.y,point2.transform.position.z), 1.5f).SetEase(Ease.InSine).OnComplete(() =>
+        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point2.position.y,point2.position.z), 1.5f).SetEase(Ease.InSine).OnComplete(() =>
          {
              transform.DORotate(new Vector3(0, 180, 0), 0.1f).SetEase(Ease.Linear);
 
@@ -52,7 +52,7 @@ public class PlayerStartTween : MonoBehaviour
              GetComponent<Collider>().enabled = true;
          }));
 
-        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point3.transform.position.y, point3.transform.position.z), 1f).SetEase(Ease.OutQuart));
+        sequence.Append(transform.DOMove(new Vector3(transform.position.x, point3.position.y, point3.position.z), 1f).SetEase(Ease.OutQuart));
 
         sequence.Play();
 
