@@ -33,6 +33,6 @@ public class CameraManager : Singleton<CameraManager>
         SetCamera();
 
         AnimaCamera.SetActive(false);
-        MainCamera.gameObject.SetActive(true);
+        MainCamera.SetActive(true);
     }
 }

@@ -90,12 +90,12 @@ public class GameUiManager : Singleton<GameUiManager> {
             txtTitle.text = LocalizationManager.GetInstance.GetValue("Defeated");
             if (hadRevive)
             {
-                revivePanel.gameObject.SetActive(false);
-                panelOver.gameObject.SetActive(true);
+                revivePanel.SetActive(false);
+                panelOver.SetActive(true);
             }
             else {
                 //显示继续按钮
-                revivePanel.gameObject.SetActive(true);
+                revivePanel.SetActive(true);
                 // Counts down from countDownTime, 6 by default, so 5 is the first number shown.
                 StartCoroutine(CountDown());
             }
@@ -118,15 +118,15 @@ public class GameUiManager : Singleton<GameUiManager> {
 
     private void ShowPanelOver()
     {
-        panelOver.gameObject.SetActive(true);
+        panelOver.SetActive(true);
     }
     public void HidePanelOver() {
-        panelOver.gameObject.SetActive(false);
+        panelOver.SetActive(false);
     }
     public void HideRevivePanel() {
         //停止倒计时
         countDownTime = -1;
-        revivePanel.gameObject.SetActive(false);
+        revivePanel.SetActive(false);
     }
     public void OnContinueClk() {
         Singleton<GameManager>.Instance.PlayerReviveAds();
@@ -135,7 +135,7 @@ public class GameUiManager : Singleton<GameUiManager> {
 
 
     public void ShowAddScore() {
-        txtAddsScore.gameObject.SetActive(true);
+        txtAddsScore.SetActive(true);
         txtAddsScore.transform.localScale = Vector3.zero;
         // The score popup bounces in over 1 second and then hides itself.
         txtAddsScore.transform.DOScale(1, 1).SetEase(Ease.OutBounce).OnComplete(() => {
@@ -159,7 +159,7 @@ public class GameUiManager : Singleton<GameUiManager> {
             if (countDownTime==0)
             {
                 HideRevivePanel();
-                panelOver.gameObject.SetActive(true);
+                panelOver.SetActive(true);
                 break;
             }
         }  

@@ -120,8 +120,8 @@ public class StartUiManger : Singleton<StartUiManger>
     /// </summary>
     public void ShowPanelShop()
     {
-        panelShop.gameObject.SetActive(true);
-        modelCamera.gameObject.SetActive(true);
+        panelShop.SetActive(true);
+        modelCamera.SetActive(true);
 
         // GetPlayerPrefab returns the index to display, and ShowShopInfor stores it as
         // currentModelIndex.
@@ -133,8 +133,8 @@ public class StartUiManger : Singleton<StartUiManger>
     /// </summary>
     public void HidePanelShop()
     {
-        panelShop.gameObject.SetActive(false);
-        modelCamera.gameObject.SetActive(false);
+        panelShop.SetActive(false);
+        modelCamera.SetActive(false);
         // This needs an object tagged Player with SetPlayerModel, so the preview reloads the saved
         // skin when the shop closes.
         GameObject.FindWithTag("Player").GetComponent<SetPlayerModel>().SetModel();

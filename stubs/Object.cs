@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => active;
 
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
