@@ -7,8 +7,6 @@ public class GroundSizeManger : MonoBehaviour {
 
     Vector3 initeScale;
 
-    float tempTime;
-
     private void Start()
     {
         initeScale = transform.localScale;

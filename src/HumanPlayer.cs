@@ -8,13 +8,9 @@ public class HumanPlayer : BasePlayer
 {
 
     private Vector3 startTouchPos;
-    private Vector3 tempTouchPos;
-    private Vector3 deltaDirect;
     private Vector3 currentPos;
     private Vector3 offsetPos;
     private bool _isTouch;
-    RaycastHit hit;
-    bool flag1;
     protected override void Start() {
         base.Start();
         speedMuti = 1.1f;

@@ -28,7 +28,7 @@ public class LocalizationManager
     public LocalizationManager() {
         // Each line is "key=value"; lines without '=' are skipped. A repeated key makes Add throw.
         // Anything after a second '=' is dropped, and a trailing '\r' stays in the value.
-        var texts = Resources.Load<TextAsset>(language).text.Split("\n"[0]);
+        var texts = Resources.Load<TextAsset>(language).text.Split('\n');
         foreach (var item in texts)
         {
             if (item != null)

@@ -27,8 +27,7 @@ public class NameList : Singleton<NameList>
     /// </summary>
     public NameList()
     {
-        // This local hides the field until the assignment at the end.
-        List<string> nameList = new List<string>();
+        nameList = new List<string>();
         // Alan, Cecil and Edmund each appear twice, so a random pick can return one of those names
         // twice.
         nameList.Add("Aaron");
@@ -137,6 +136,5 @@ public class NameList : Singleton<NameList>
         nameList.Add("Orville");
         nameList.Add("Osborn");
         nameList.Add("OscarZ");
-        this.nameList = nameList;
     }
 }

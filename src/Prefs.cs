@@ -134,7 +134,7 @@ public static class Prefs
         get
         {
             // Stored as 1 or 0, and on by default.
-            return PlayerPrefs.GetInt("SoundOn", 1) == 1 ? true : false;
+            return PlayerPrefs.GetInt("SoundOn", 1) == 1;
         }
         
         set

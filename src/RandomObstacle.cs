@@ -11,7 +11,7 @@ public class RandomObstacle : MonoBehaviour
         if (UnityEngine.Random.Range(0, 100) < per)
         {
             // ObstacleList must not be empty when this object is kept.
-            var go = Instantiate(Singleton<Config>.Instance.ObstacleList[UnityEngine.Random.Range(0, Singleton<Config>.Instance.ObstacleList.Count)],transform);
+            Instantiate(Singleton<Config>.Instance.ObstacleList[UnityEngine.Random.Range(0, Singleton<Config>.Instance.ObstacleList.Count)],transform);
         }
         else
         {

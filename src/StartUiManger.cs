@@ -90,7 +90,7 @@ public class StartUiManger : Singleton<StartUiManger>
         txtExp.text = Prefs.Exp + " / " + Prefs.Level*10;
         // This gives a fill of 0.4 in that case. If Level were 0, the division would produce NaN
         // or Infinity.
-        expImage.fillAmount = (float)Prefs.Exp / ((float)Prefs.Level * 10);
+        expImage.fillAmount = (float)Prefs.Exp / (Prefs.Level * 10);
     }
 
     /// <summary>

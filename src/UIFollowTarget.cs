@@ -18,8 +18,6 @@ public class UIFollowTarget : MonoBehaviour
     /// </summary>
     public FollowUiType type;
 
-    private Vector3 pos;
-
     private void Start()
     {
         // The label is placed once in Start so it does not show a frame at its old position.
@@ -51,7 +49,7 @@ public class UIFollowTarget : MonoBehaviour
 
         // While the animation camera is active, positions are projected through it rather than the
         // main camera.
-        if (Singleton<CameraManager>.Instance.AnimaCamera.activeSelf==true)
+        if (Singleton<CameraManager>.Instance.AnimaCamera.activeSelf)
         {
             var pos = Singleton<CameraManager>.Instance.AnimaCamera.GetComponent<Camera>().WorldToScreenPoint(tartgetGo.transform.position);
             // The label is shifted 6 pixels to the left in screen space.
