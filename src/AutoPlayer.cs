@@ -48,8 +48,8 @@ public class AutoPlayer : BasePlayer {
             // living player.
             if (rand <= 5)
             {
-                float rand = Random.Range(0, 360);
-                transform.Rotate(new Vector3(0, rand, 0));
+                float angle = Random.Range(0, 360);
+                transform.Rotate(new Vector3(0, angle, 0));
             }
             else
             {
@@ -78,8 +78,8 @@ public class AutoPlayer : BasePlayer {
         // No ground 2 units ahead means an edge, so it turns 90 to 270 degrees, roughly back.
         if (!hasGroundAhead)
         {
-            float rand = Random.Range(90, 270);
-            transform.Rotate(new Vector3(0, rand, 0));
+            float angle = Random.Range(90, 270);
+            transform.Rotate(new Vector3(0, angle, 0));
         }
     }
 
