@@ -30,7 +30,7 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public float radius = 0.5f;
+        internal float radius = 0.5f;
 
         internal override Vector3 Extents
         {

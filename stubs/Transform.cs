@@ -188,7 +188,7 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(degrees / Mathf.Rad2Deg / 2));
         }
 
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         /// <summary>
         /// Each angle in 0 to 360.
@@ -235,8 +235,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Rad2Deg = 180 / PI;
+        public const float Rad2Deg = (float)(180 / Math.PI);
 
         public static float Abs(float f) => Math.Abs(f);
 
